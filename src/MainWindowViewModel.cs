@@ -311,7 +311,7 @@ namespace BoardmakerBA.BootstrapperApplication
             {
                 this.BurnInstallationState = BurnInstallationState.NotPresent;
             }
-            this._model.PlannedAction = LaunchAction.Uninitialized;
+            this._model.PlannedAction = LaunchAction.Unknown;
         }
 
         private void ExecuteError(object sender, ErrorEventArgs e)

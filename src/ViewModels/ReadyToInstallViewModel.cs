@@ -153,7 +153,7 @@ namespace BoardmakerBA.BootstrapperApplication.ViewModels
             // dispatcher instead of applying the plan.
             if (MainWindowViewModel.Canceled)
             {
-                BoardmakerBA.BootstrapperApplication.Bootstrapper.Dispatcher.InvokeShutdown();
+                Bootstrapper.Dispatcher.InvokeShutdown();
             }
             else
             {

@@ -7,7 +7,6 @@
  * keeps. Cancel only stores the confirmed answer in MainWindowViewModel.Canceled, which
  * PlanComplete reads.
  */
-using BoardmakerBA.BootstrapperApplication.Model;
 using BoardmakerBA.BootstrapperApplication.Properties;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
@@ -182,7 +181,7 @@ namespace BoardmakerBA.BootstrapperApplication.ViewModels
             // down instead of applying the plan.
             if (MainWindowViewModel.Canceled)
             {
-                BoardmakerBA.BootstrapperApplication.Bootstrapper.Dispatcher.InvokeShutdown();
+                Bootstrapper.Dispatcher.InvokeShutdown();
             }
             else
             {

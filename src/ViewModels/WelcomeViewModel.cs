@@ -124,7 +124,7 @@ namespace BoardmakerBA.BootstrapperApplication.ViewModels
             // bootstrapper's dispatcher.
             if (MainWindowViewModel.Canceled)
             {
-                BoardmakerBA.BootstrapperApplication.Bootstrapper.Dispatcher.InvokeShutdown();
+                Bootstrapper.Dispatcher.InvokeShutdown();
             }
             else
             {
