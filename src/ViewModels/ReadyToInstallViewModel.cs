@@ -145,6 +145,9 @@ namespace BoardmakerBA.BootstrapperApplication.ViewModels
             Title = Model.BundleInfo.BundleAttributes.DisplayName;
             Subtitle = string.Format(Resources.strReadyToInstallTitle, Model.BundleInfo.BundleAttributes.DisplayName);
             AdditionalInfo = Resources.strReadyToInstallInfo;
+            // The one PlanComplete handler of the wizard: it applies the install plan made here and
+            // the repair and uninstall plans of the maintenance page.
+            Bootstrapper.PlanComplete += PlanComplete;
         }
 
         private void PlanComplete(object sender, PlanCompleteEventArgs e)
