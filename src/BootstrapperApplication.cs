@@ -2,6 +2,8 @@ using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
 using System.Windows.Threading;
 
+[assembly: BootstrapperApplication(typeof(BoardmakerBA.BootstrapperApplication.BootstrapperApplication))]
+
 namespace BoardmakerBA.BootstrapperApplication
 {
     public class BootstrapperApplication : Microsoft.Tools.WindowsInstallerXml.Bootstrapper.BootstrapperApplication, IDisposable
