@@ -35,7 +35,7 @@ namespace BurnHost
             _registrationPath = registrationPath;
         }
 
-        public IBootstrapperApplication Application { get; private set; }
+        private IBootstrapperApplication _application;
 
         /// <summary>
         /// Creates the BA through BootstrapperApplicationFactory, which reads the BootstrapperCore.config
@@ -45,7 +45,7 @@ namespace BurnHost
         public int Run()
         {
             Command command = new Command();
-            Application = new BootstrapperApplicationFactory().Create(this, ref command);
+            _application = new BootstrapperApplicationFactory().Create(this, ref command);
             Thread engineThread = new Thread(() =>
             {
                 foreach (Action message in _queue.GetConsumingEnumerable())
@@ -53,7 +53,7 @@ namespace BurnHost
             });
             engineThread.Name = "EngineThread";
             engineThread.Start();
-            Application.OnStartup();
+            _application.OnStartup();
             engineThread.Join();
             return _exitCode;
         }
@@ -64,8 +64,8 @@ namespace BurnHost
             {
                 bool installed = File.Exists(_registrationPath);
                 Log(LogLevel.Standard, "Detect: bundle " + (installed ? "installed" : "not installed"));
-                Application.OnDetectBegin(installed, _bundle.Packages.Count);
-                Application.OnDetectComplete(0);
+                _application.OnDetectBegin(installed, _bundle.Packages.Count);
+                _application.OnDetectComplete(0);
             });
         }
 
@@ -75,8 +75,8 @@ namespace BurnHost
             {
                 Log(LogLevel.Standard, "Plan: " + action);
                 _plannedAction = action;
-                Application.OnPlanBegin(_bundle.Packages.Count);
-                Application.OnPlanComplete(0);
+                _application.OnPlanBegin(_bundle.Packages.Count);
+                _application.OnPlanComplete(0);
             });
         }
 
@@ -86,13 +86,13 @@ namespace BurnHost
             {
                 Log(LogLevel.Standard, "Apply: " + _plannedAction);
                 int status = 0;
-                if (Application.OnApplyBegin() == Result.Cancel)
+                if (_application.OnApplyBegin() == Result.Cancel)
                     status = ERROR_INSTALL_USEREXIT;
                 for (int step = 1; step <= _bundle.Packages.Count && status == 0; step++)
                 {
                     int percentage = step * 100 / _bundle.Packages.Count;
-                    if (Application.OnProgress(percentage, percentage) == Result.Cancel ||
-                        Application.OnExecuteProgress(_bundle.Packages[step - 1].Id, 100, percentage) == Result.Cancel)
+                    if (_application.OnProgress(percentage, percentage) == Result.Cancel ||
+                        _application.OnExecuteProgress(_bundle.Packages[step - 1].Id, 100, percentage) == Result.Cancel)
                         status = ERROR_INSTALL_USEREXIT;
                 }
                 if (status == 0)
@@ -103,7 +103,7 @@ namespace BurnHost
                         File.WriteAllLines(_registrationPath, FormatVariables());
                 }
                 Log(LogLevel.Standard, string.Format("Apply complete: 0x{0:X8}", status));
-                Application.OnApplyComplete(status, ApplyRestart.None);
+                _application.OnApplyComplete(status, ApplyRestart.None);
             });
         }
 
