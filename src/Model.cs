@@ -64,7 +64,7 @@ namespace BoardmakerBA.BootstrapperApplication
             set
             {
                 this._installDir = value;
-                if (this.Engine.StringVariables.Contains("INSTALLDIR"))
+                if (!string.IsNullOrEmpty(this._installDir) && this.Engine.StringVariables.Contains("INSTALLDIR"))
                 {
                     if (_installDir[_installDir.Length - 1].Equals('\\'))
                     {
@@ -627,7 +627,7 @@ namespace BoardmakerBA.BootstrapperApplication
             set
             {
                 this._documentsDir = value;
-                if (this.Engine.StringVariables.Contains("MYBOARDSLOCATION"))
+                if (!string.IsNullOrEmpty(this._documentsDir) && this.Engine.StringVariables.Contains("MYBOARDSLOCATION"))
                 {
                     if (_documentsDir[_documentsDir.Length - 1].Equals('\\'))
                     {

@@ -39,6 +39,22 @@ namespace BoardmakerBA.BootstrapperApplication.Tests
         }
 
         [Fact]
+        public void ClearingAFolderKeepsItsVariable()
+        {
+            Bundle bundle = Declaring("INSTALLDIR", "MYBOARDSLOCATION");
+            Model model = Host.ModelOf(bundle);
+            model.InstallDir = @"D:\Apps";
+            model.DocumentsDir = @"D:\Boards";
+
+            model.InstallDir = string.Empty;
+            model.DocumentsDir = string.Empty;
+
+            Assert.Equal(@"D:\Apps\", bundle.Variables["INSTALLDIR"]);
+            Assert.Equal(@"D:\Boards\", bundle.Variables["MYBOARDSLOCATION"]);
+            Assert.Equal(@"D:\Apps\", model.InstallDir);
+        }
+
+        [Fact]
         public void FoldersStartFromInstallDirAndTheDocumentsFolder()
         {
             Bundle bundle = Declaring("MYBOARDSLOCATION");
