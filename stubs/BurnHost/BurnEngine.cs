@@ -26,6 +26,7 @@ namespace BurnHost
         private readonly Bundle _bundle;
         private readonly string _registrationPath;
         private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
+        private IBootstrapperApplication _application;
         private LaunchAction _plannedAction;
         private int _exitCode;
 
@@ -34,8 +35,6 @@ namespace BurnHost
             _bundle = bundle;
             _registrationPath = registrationPath;
         }
-
-        private IBootstrapperApplication _application;
 
         /// <summary>
         /// Creates the BA through BootstrapperApplicationFactory, which reads the BootstrapperCore.config
