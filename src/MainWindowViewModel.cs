@@ -4,7 +4,6 @@ using BoardmakerBA.BootstrapperApplication.Properties;
 using BoardmakerBA.BootstrapperApplication.ViewModels;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
-using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -226,7 +225,6 @@ namespace BoardmakerBA.BootstrapperApplication
         }
         private void InitializeEvents()
         {
-            ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainWindowViewModel));
             Bootstrapper.DetectBegin += new EventHandler<DetectBeginEventArgs>(this.DetectBegin);
             Bootstrapper.DetectComplete += new EventHandler<DetectCompleteEventArgs>(this.DetectComplete);
             Bootstrapper.Error += new EventHandler<ErrorEventArgs>(this.ExecuteError);
