@@ -16,7 +16,7 @@ namespace BoardmakerBA.BootstrapperApplication
             viewModel.Hwnd = new WindowInteropHelper(this).EnsureHandle();
             InitializeComponent();
             this.FlowDirection = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.FlowDirection.RightToLeft : System.Windows.FlowDirection.LeftToRight;
-            this.Closing += ((e, s) =>
+            this.Closing += ((sender, e) =>
             {
                 viewModel.Model.Bootstrapper.Dispatcher.InvokeShutdown();
             });

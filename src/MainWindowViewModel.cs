@@ -234,11 +234,11 @@ namespace BoardmakerBA.BootstrapperApplication
         {
             if (this.BurnInstallationState == BurnInstallationState.NotPresent)
             {
-                string bathpath = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "BM_SDP Path", ""); ;
+                string appPath = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "BM_SDP Path", ""); ;
                 string prodNameBundle = this.Model.BundleInfo.BundleAttributes.DisplayName;
                 string prodNameCurrent = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "Installed App Name", ""); ;
 
-                if (File.Exists(bathpath + "\\unintl.exe"))
+                if (File.Exists(appPath + "\\unintl.exe"))
                 {
                     this.InstallationMode = InstallationMode.OldVersion;
                     this.Model.Bootstrapper.Dispatcher.BeginInvoke(new Action(() =>
@@ -320,14 +320,14 @@ namespace BoardmakerBA.BootstrapperApplication
                 {
                     this.InstallationMode = InstallationMode.Cancel;
                     this.BurnInstallationState = BurnInstallationState.Failed;
-                    string s = e.ErrorMessage;
+                    string errorMessage = e.ErrorMessage;
                     if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
                     {
-                        System.Windows.Forms.MessageBox.Show(s, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.ServiceNotification | System.Windows.Forms.MessageBoxOptions.RtlReading);
+                        System.Windows.Forms.MessageBox.Show(errorMessage, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.ServiceNotification | System.Windows.Forms.MessageBoxOptions.RtlReading);
                     }
                     else
                     {
-                        System.Windows.Forms.MessageBox.Show(s, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.ServiceNotification);
+                        System.Windows.Forms.MessageBox.Show(errorMessage, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.ServiceNotification);
                     }
                 }
 
