@@ -234,9 +234,9 @@ namespace BoardmakerBA.BootstrapperApplication
         {
             if (this.BurnInstallationState == BurnInstallationState.NotPresent)
             {
-                string appPath = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "BM_SDP Path", ""); ;
+                string appPath = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "BM_SDP Path", "");
                 string prodNameBundle = this.Model.BundleInfo.BundleAttributes.DisplayName;
-                string prodNameCurrent = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "Installed App Name", ""); ;
+                string prodNameCurrent = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\CyviDex\BM_SDP\Application", "Installed App Name", "");
 
                 if (File.Exists(appPath + "\\unintl.exe"))
                 {
