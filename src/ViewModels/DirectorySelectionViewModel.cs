@@ -180,13 +180,11 @@ namespace BoardmakerBA.BootstrapperApplication.ViewModels
         {
             lock (this)
             {
-                {
-                    string message = e.ErrorMessage;
-                    if(CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
-                        Forms.MessageBox.Show(message, "", Forms.MessageBoxButtons.OK, Forms.MessageBoxIcon.Warning, Forms.MessageBoxDefaultButton.Button1, Forms.MessageBoxOptions.RtlReading);
-                    else
-                        Forms.MessageBox.Show(message, "", Forms.MessageBoxButtons.OK, Forms.MessageBoxIcon.Warning, Forms.MessageBoxDefaultButton.Button1);
-                }
+                string message = e.ErrorMessage;
+                if(CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
+                    Forms.MessageBox.Show(message, "", Forms.MessageBoxButtons.OK, Forms.MessageBoxIcon.Warning, Forms.MessageBoxDefaultButton.Button1, Forms.MessageBoxOptions.RtlReading);
+                else
+                    Forms.MessageBox.Show(message, "", Forms.MessageBoxButtons.OK, Forms.MessageBoxIcon.Warning, Forms.MessageBoxDefaultButton.Button1);
             }
         }
         #endregion
